@@ -28,8 +28,8 @@ public class AndroidTableIni : MonoBehaviour {
     {
         CreatToPrisentData("Card");
         CreatToPrisentData("City");
-        CreatToPrisentData("Subway");
-        CreatToPrisentData("Station");
+        CreatToPrisentData("Subways");
+        CreatToPrisentData("Stations");
         TableInit_Station();
     }
     /// <summary>

@@ -14,5 +14,5 @@ public class CityData
     /// <summary>
     /// Shared instance; it must exist before the table loader assigns its arrays.
     /// </summary>
-    public static CityData city_c ;
+    public static CityData city_c = new CityData();
 }
