@@ -125,7 +125,7 @@ static partial class Scene
         er.partical = Particles("resultfx", one.transform);
         Add<OneEggShow>(one).eop = op;
         eggcontrol.er = er;
-        var list = Off(Go("results", ep));
+        var list = Off(Go("nextpage", ep));
         var rs = Add<ResultShow>(list);
         var item = Go("resultitem", prefabs);
         var ier = Add<EggResult>(item);
@@ -134,8 +134,8 @@ static partial class Scene
         ier.partical = Particles("itemfx", item.transform);
         rs.ori = ier;
         rs.show = new System.Collections.Generic.List<EggResult>();
-        rs.p1 = Go("nextpage", ep);
-        rs.p1.AddComponent<Image>();
+        rs.p1 = list;
+        Add<Image>(list);
         rs.eop = op;
         eggcontrol.resultshow = rs;
         eggcontrol.panel_show = new[] { one, list };

@@ -183,12 +183,11 @@ public class TableSave_T : MonoBehaviour
         sw.Dispose();
     }
     /// <summary>
-    /// Writes the station data. This file is named "Stations" with no extension, unlike the other
-    /// three, so any reader must use that exact name.
+    /// Writes the station data to Stations.json, the name the table loader reads.
     /// </summary>
     private void CreatConfigJson_Stations()
     {
-        string path = Application.persistentDataPath + "/Stations";
+        string path = Application.persistentDataPath + "/Stations.json";
         FileStream fs = new FileStream(path, System.IO.FileMode.OpenOrCreate);
         // The file is truncated before writing for the same reason as the other writers.
         fs.SetLength(0);//先清空之前的所有数据
