@@ -86,7 +86,7 @@ namespace UnityEngine
                 bool stub = t.Assembly == typeof(Object).Assembly;
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly) continue;
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
                     if (!stub && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!stub && typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
