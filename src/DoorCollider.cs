@@ -65,8 +65,8 @@ public class DoorCollider : MonoBehaviour
         if (tr.GetBonusIf())
         {
             // With the bonus active, the fare is multiplied by the city ticket bonus and then by
-            // the bonus of the train at index using_car.
-            nn = Mathf.RoundToInt(ticket * (float)CityData.city_c.city[0].ticket_bonus * (float)CityData.city_c.Subways[CityData.city_c.city[0].using_car].bonus);
+            // the bonus of the car in use (using_car is 1-based).
+            nn = Mathf.RoundToInt(ticket * (float)CityData.city_c.city[0].ticket_bonus * (float)CityData.city_c.Subways[CityData.city_c.city[0].using_car - 1].bonus);
         }
         else
         {
