@@ -221,9 +221,8 @@ public class EggControl : MonoBehaviour {
             // again.
             if (CityData.city_c.Cards[i].egg_have >= CityData.city_c.Cards[i].egg_total)
             {
+                // er.ChangeToGem pays the 10 gems through GemJudge.
                 er.ChangeToGem(egg_sp[0], "10");
-                // The gem award is made here and again inside er.ChangeToGem through GemJudge.
-                GemControl.gemAdd(10);
             }
             else
             {
@@ -237,7 +236,6 @@ public class EggControl : MonoBehaviour {
             if (CityData.city_c.Cards[i].egg_have >= CityData.city_c.Cards[i].egg_total)
             {
                 resultshow.ChangeToGems(s, CityData.city_c.Cards[i].name, egg_sp[0], "10");
-                GemControl.gemAdd(10);
             }
             else
             {
