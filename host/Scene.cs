@@ -155,20 +155,10 @@ static partial class Scene
         // Milk and ice sold at the station: the amounts float up, the coins are tapped to collect.
         msale = Add<MilkSale>(Go("milkcoin", cityGo.transform, -2, 1, 2));
         Btn(msale.gameObject, msale.MilkCoinSelect);
-        msale.milksale = Mesh("milkplus", msale.transform);
-        msale.milksale.gameObject.SetActive(false);
-        Tween(msale.milksale.gameObject, DOTweenAnimation.AnimationType.LocalMove, new Vector3(0, 0.5f, 0), 1, 1, false);
-        msale.milkcount = Mesh("milkcount", msale.transform);
-        msale.coinScaler = Off(Go("milkscaler", msale.transform));
-        msale.Tmsh = Mesh("milkcollected", msale.coinScaler.transform);
+        (msale.milksale, msale.milkcount, msale.coinScaler, msale.Tmsh) = Sale("milk", msale.transform);
         isale = Add<IceSale>(Go("icecoin", cityGo.transform, 2, 1, 2));
         Btn(isale.gameObject, isale.IceCoinSelect);
-        isale.icesale = Mesh("iceplus", isale.transform);
-        isale.icesale.gameObject.SetActive(false);
-        Tween(isale.icesale.gameObject, DOTweenAnimation.AnimationType.LocalMove, new Vector3(0, 0.5f, 0), 1, 1, false);
-        isale.icecount = Mesh("icecount", isale.transform);
-        isale.coinScaler = Off(Go("icescaler", isale.transform));
-        isale.Tmsh = Mesh("icecollected", isale.coinScaler.transform);
+        (isale.icesale, isale.icecount, isale.coinScaler, isale.Tmsh) = Sale("ice", isale.transform);
         city.mSale = msale;
         city.iSale = isale;
 
@@ -215,6 +205,16 @@ static partial class Scene
         Box(warn, new Vector3(0.2f, 1, 1), true);
         warnCollider = Add<WarnCollider>(warn);
         warnCollider.citymanage = city;
+    }
+
+    /// <summary>A sale coin's parts: the amount that floats up, the station total, the collect effect and its text.</summary>
+    static (TextMesh, TextMesh, GameObject, TextMesh) Sale(string kind, Transform coin)
+    {
+        var plus = Mesh(kind + "plus", coin);
+        plus.gameObject.SetActive(false);
+        Tween(plus.gameObject, DOTweenAnimation.AnimationType.LocalMove, new Vector3(0, 0.5f, 0), 1, 1, false);
+        var scaler = Off(Go(kind + "scaler", coin));
+        return (plus, Mesh(kind + "count", coin), scaler, Mesh(kind + "collected", scaler.transform));
     }
 
     static Collider DoorTrigger(string name, Transform trainTf, float side)

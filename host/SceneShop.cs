@@ -223,8 +223,10 @@ static partial class Scene
         eggcontrol.pageindex = pageindex;
         panels[0].GetComponentInChildren<CoinControl>().showcar = showcar;
         panels[0].GetComponentInChildren<GemControl>().eggcontrol = eggcontrol;
-        Add<ClickPlay>(panels[0]);
+        // The HUD's click sound plays on each of its buttons.
+        var click = Add<ClickPlay>(panels[0]);
         Add<AudioSource>(panels[0]);
+        foreach (var b in panels[0].GetComponentsInChildren<Button>(true)) b.onClick.AddPersistentListener(click.ClickPlayAudio);
         Add<EnablePlay>(msale.coinScaler);
         Add<AudioSource>(msale.coinScaler);
     }

@@ -4,7 +4,6 @@ using static HostRun;
 /// <summary>Jobs 11 and 12: opening eggs, the weighted card draw, and the card book.</summary>
 public class EggBookTests
 {
-    static JsonNode CityC(HostRun h) => JsonNode.Parse(File.ReadAllText(Path.Combine(h.Saves, "city_c")))!;
     static string[] All(string screen, string name) => screen.Split('\n').Where(l => l.StartsWith(name + ": ")).Select(l => l[(name.Length + 2)..]).ToArray();
 
     [Fact]
@@ -32,7 +31,7 @@ public class EggBookTests
         Assert.True(gems < 72);
         Assert.Equal(gems, Number(Shown(s[3], "gems")!));
         Assert.Empty(All(s[3], "item"));
-        Assert.Equal(cards, CityC(h)["Cards"]!.AsArray().Sum(k => (int)k!["egg_have"]!));
+        Assert.Equal(cards, h.CityC()["Cards"]!.AsArray().Sum(k => (int)k!["egg_have"]!));
     }
 
     [Fact]
@@ -43,7 +42,7 @@ public class EggBookTests
         var drawn = All(first.Screens[0], "item").Where(x => x != "10" && x != "1000" && x != "60s").ToArray();
         Assert.NotEmpty(drawn);
         Assert.All(drawn, x => Assert.Equal("Milky", x));
-        Assert.Equal(drawn.Length, (int)CityC(first)["Cards"]![0]!["egg_have"]!);
+        Assert.Equal(drawn.Length, (int)first.CityC()["Cards"]![0]!["egg_have"]!);
 
         var full = new HostRun().Table("Card", c => { foreach (var k in c) k!["egg_rand"] = 0; c[5]!["egg_rand"] = 1; c[5]!["egg_have"] = 3; });
         full.Run("click eggs; wait 1; click openten; wait 3; screen; wait 2; screen");
@@ -55,7 +54,7 @@ public class EggBookTests
         Assert.DoesNotContain("Gold", after);
         Assert.Equal(tens + gold, after.Count(x => x == "10"));
         Assert.Equal(100 - 72 + 10 * tens + 10 * gold, Number(Shown(full.Screens[1], "gems")!));
-        Assert.Equal(3, (int)CityC(full)["Cards"]![5]!["egg_have"]!);
+        Assert.Equal(3, (int)full.CityC()["Cards"]![5]!["egg_have"]!);
     }
 
     [Fact]
@@ -76,7 +75,7 @@ public class EggBookTests
         Assert.Equal("18", Shown(s[2], "milkplus"));
         Assert.Equal("65", Shown(s[3], "gems"));
         Assert.Equal("25", Shown(s[3], "milkplus"));
-        var c = CityC(h);
+        var c = h.CityC();
         Assert.Equal(1, (int)c["Subways"]![0]!["using_card1"]!);
         Assert.Equal(1.125, (double)c["city"]![0]!["milk_bonus"]!);
     }

@@ -21,6 +21,9 @@ sealed class HostRun
         return this;
     }
 
+    /// <summary>The whole CityData written on quit.</summary>
+    public JsonNode CityC() => JsonNode.Parse(File.ReadAllText(Path.Combine(Saves, "city_c")))!;
+
     public JsonArray Saved(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(Saves, name + ".json")))!.AsArray();
 
     /// <summary>Types the commands (one a line) and returns what the host printed.</summary>

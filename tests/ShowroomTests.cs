@@ -4,7 +4,6 @@ using static HostRun;
 /// <summary>Jobs 9 and 10: the car showroom, buying and switching cars, and the level-up panel.</summary>
 public class ShowroomTests
 {
-    static JsonNode CityC(HostRun h) => JsonNode.Parse(File.ReadAllText(Path.Combine(h.Saves, "city_c")))!;
 
     [Fact]
     public void ShowroomPausesTheRunBuysAndSwitchesCars()
@@ -26,7 +25,7 @@ public class ShowroomTests
         Assert.Equal(Number(Shown(s[0], "coins")!) - 1000, Number(Shown(s[6], "coins")!));
         Assert.Equal("", Shown(s[6], "exp"));
         Assert.Equal("+40", Shown(s[7], "exp"));
-        var c = CityC(h);
+        var c = h.CityC();
         Assert.Equal(2, (int)c["city"]![0]!["using_car"]!);
         Assert.Equal(40, (int)c["Subways"]![1]!["exp"]!);
         Assert.False((bool)c["Subways"]![2]!["used"]!);
@@ -43,7 +42,7 @@ public class ShowroomTests
             new[] { "levelname", "levellv", "leveldurable", "leveladd" }.Select(n => Shown(s[0], n)));
         Assert.Contains("[levelcar]", s[0]);
         Assert.Null(Shown(s[1], "levellv"));
-        Assert.Equal(2, (int)CityC(h)["Subways"]![0]!["level"]!);
+        Assert.Equal(2, (int)h.CityC()["Subways"]![0]!["level"]!);
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class UpgradeTests
             Assert.Equal("200", HostRun.Shown(s, b + "cost"));
             Assert.Equal(value, HostRun.Shown(s, b + "value"));
         }
-        var city = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(h.Saves, "city_c")))!["city"]![0]!;
+        var city = h.CityC()["city"]![0]!;
         Assert.Equal(50, (int)city["coin"]!);
         Assert.Equal(2, (int)city["milk_level"]!);
         Assert.Equal(2, (int)city["ticket_maxlevel"]!);
