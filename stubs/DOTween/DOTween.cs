@@ -11,7 +11,7 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T value);
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, OutQuart, OutBack }
+    public enum Ease { Linear, OutQuad, OutQuart }
 
     public abstract class Tween
     {
@@ -29,8 +29,7 @@ namespace DG.Tweening
         public void Play() { if (!killed) playing = true; }
         public void PlayForward() => Play();
         public void Pause() => playing = false;
-        public void Kill() => killed = true;
-        public bool IsPlaying() => playing && !killed && !complete;
+        internal void Kill() => killed = true;
         public float Duration(bool includeLoops = true) => includeLoops && loops > 1 ? duration * loops : duration;
 
         /// <summary>Rewinds to the start value and plays again; changeDelayTo >= 0 sets a new delay.</summary>
@@ -68,10 +67,7 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
                 case Ease.OutQuart: return 1 - (float)Math.Pow(1 - t, 4);
-                case Ease.OutBack: { float c = 1.70158f, u = t - 1; return 1 + (c + 1) * u * u * u + c * u * u; }
                 default: return 1 - (1 - t) * (1 - t);
             }
         }
@@ -146,7 +142,6 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; if (!t.started) t.delayLeft = delay; return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKill) where T : Tween => t;
     }
 
     public static class ShortcutExtensions

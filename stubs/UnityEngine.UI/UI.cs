@@ -13,8 +13,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> persistent = new List<UnityAction>();
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         /// <summary>A call wired as in the inspector: a copy made by Instantiate calls the copied target.</summary>
         public void AddPersistentListener(UnityAction call) => persistent.Add(call);
         public void Invoke()
@@ -63,15 +61,14 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue = 0, maxValue = 1;
         private float v;
-        public float value { get => v; set => v = float.IsNaN(value) ? value : Mathf.Clamp(value, minValue, maxValue); }
+        public float value { get => v; set => v = float.IsNaN(value) ? value : Mathf.Clamp(value, 0f, 1f); }
     }
 
     public class Scrollbar : Selectable
     {
         private float v;
-        public float value { get => v; set => v = Mathf.Clamp01(value); }
+        public float value { get => v; set => v = Mathf.Clamp(value, 0f, 1f); }
     }
 
     /// <summary>Lays the active children out in a row (or column), each by its sizeDelta, centred on their own middles.</summary>

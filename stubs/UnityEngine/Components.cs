@@ -43,7 +43,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
     }
 
     public struct RaycastHit
@@ -114,8 +113,6 @@ namespace UnityEngine
 
         public void AddState(string name, string enterBool, float duration, string next, params StateMachineBehaviour[] behaviours) =>
             states.Add(new State { name = name, enterBool = enterBool, duration = duration, next = next, behaviours = behaviours });
-        public string CurrentState => current?.name;
-        public bool GetBool(string n) => bools.TryGetValue(n, out var b) && b;
         public void SetBool(string n, bool v)
         {
             bools[n] = v;
@@ -147,7 +144,6 @@ namespace UnityEngine
         public AnimationClip clip;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 
     public class AudioClip : Object { }
@@ -164,9 +160,8 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public int playCount { get; private set; }
         public void Play() => Play(true);
-        public void Play(bool withChildren) { isPlaying = true; playCount++; }
+        public void Play(bool withChildren) => isPlaying = true;
         public void Stop() => isPlaying = false;
     }
 
@@ -199,7 +194,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public float fieldOfView = 60;
     }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }

@@ -45,8 +45,6 @@ namespace UnityEngine
         }
 
         public static void Destroy(Object obj) { if (obj is GameObject g) Player.QueueDestroy(g); else if (obj is Component c) Player.QueueDestroy(c); }
-        public static void Destroy(Object obj, float t) => Destroy(obj);
-        public static void DontDestroyOnLoad(Object obj) { }
     }
 
     /// <summary>Copies a GameObject tree as Instantiate does: fields copied, references inside the tree remapped.</summary>
@@ -172,7 +170,6 @@ namespace UnityEngine
             foreach (var c in components) if (t.IsInstanceOfType(c) && !c.destroyed) return c;
             return null;
         }
-        public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in components) if (c is T x) l.Add(x); return l.ToArray(); }
         public T GetComponentInChildren<T>() { var a = GetComponentsInChildren<T>(); return a.Length > 0 ? a[0] : default; }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -203,7 +200,6 @@ namespace UnityEngine
         public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type t) => go.GetComponent(t);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public bool CompareTag(string t) => go.tag == t;
@@ -237,14 +233,12 @@ namespace UnityEngine
         [NonSerialized] internal List<(string name, float left)> invokes = new List<(string, float)>();
         [NonSerialized] internal Action update, fixedUpdate, lateUpdate;
         public void Invoke(string methodName, float time) => invokes.Add((methodName, time));
-        public void CancelInvoke() => invokes.Clear();
-        public bool IsInvoking(string methodName) => invokes.Exists(i => i.name == methodName);
         public static void print(object message) => Debug.Log(message);
     }
 
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentTf;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -269,26 +263,17 @@ namespace UnityEngine
         static float Div(float a, float b) => Math.Abs(b) < 1e-9f ? 0 : a / b;
         public Quaternion localRotation { get => rotation; set => rotation = value; }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Transform parent { get => parentTf; set => SetParent(value); }
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public Transform root => parentTf == null ? this : parentTf.root;
-        public int GetSiblingIndex() => parentTf == null ? Player.roots.IndexOf(gameObject) : parentTf.children.IndexOf(this);
         public void SetSiblingIndex(int i)
         {
             if (parentTf == null) return;
             parentTf.children.Remove(this);
             parentTf.children.Insert(Math.Min(Math.Max(i, 0), parentTf.children.Count), this);
         }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public Transform Find(string n) { foreach (var c in children) if (c.name == n) return c; return null; }
-        public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -302,18 +287,13 @@ namespace UnityEngine
             if (worldPositionStays) position = world;
             if (before != gameObject.activeInHierarchy) Player.ActiveChanged(gameObject, !before);
         }
-        public bool IsChildOf(Transform p) => this == p || (parentTf != null && parentTf.IsChildOf(p));
 
         public void Translate(Vector3 v) => Translate(v, Space.Self);
         public void Translate(Vector3 v, Space space) => position += space == Space.World ? v : rotation * v;
         public Vector3 TransformDirection(Vector3 v) => rotation * v;
         public void LookAt(Transform t) => LookAt(t.position);
         public void LookAt(Vector3 p) => rotation = Quaternion.LookRotation(p - position);
-        public void Rotate(Vector3 e) => eulerAngles += e;
     }
 
-    public class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = value; }
-    }
+    public class RectTransform : Transform { }
 }
