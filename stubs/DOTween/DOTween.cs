@@ -76,14 +76,14 @@ namespace DG.Tweening
     public class Tweener : Tween
     {
         readonly Func<object> get;
-        readonly Action<object, object, float> apply;
+        readonly Action<object, float> apply;
         object from;
-        internal Tweener(float duration, Func<object> get, Action<object, object, float> apply)
+        internal Tweener(float duration, Func<object> get, Action<object, float> apply)
         {
             this.duration = duration; this.get = get; this.apply = apply;
         }
         internal override void Startup() => from = get();
-        internal override void Apply(float t) { if (from != null) apply(from, null, t); }
+        internal override void Apply(float t) { if (from != null) apply(from, t); }
     }
 
     public static class DOTween
@@ -111,7 +111,7 @@ namespace DG.Tweening
 
         static Tweener Make<T>(DOGetter<T> getter, DOSetter<T> setter, T end, float duration, Func<T, T, float, T> lerp)
         {
-            var tw = new Tweener(duration, () => getter(), (from, _, t) => setter(lerp((T)from, end, t)));
+            var tw = new Tweener(duration, () => getter(), (from, t) => setter(lerp((T)from, end, t)));
             Add(tw);
             return tw;
         }

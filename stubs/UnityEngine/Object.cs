@@ -23,28 +23,19 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T c = Clone(original, null, null);
-            (c as GameObject ?? (c as Component)?.gameObject)?.transform.SetParent(parent, false);
-            return c;
-        }
-
-        static T Clone<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject src = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copy = Copier.CopyTree(src, map);
             copy.name = src.name + "(Clone)";
-            if (position.HasValue) copy.transform.position = position.Value;
-            if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             Player.Activated(copy);
             return (T)map[original];
         }
 
-        public static void Destroy(Object obj) { if (obj is GameObject g) Player.QueueDestroy(g); else if (obj is Component c) Player.QueueDestroy(c); }
+        public static void Destroy(Object obj) => Player.QueueDestroy(obj);
     }
 
     /// <summary>Copies a GameObject tree as Instantiate does: fields copied, references inside the tree remapped.</summary>
