@@ -159,16 +159,16 @@ public class AndroidTableIni : MonoBehaviour {
         }
 
         WWW t_WWW = new WWW(t_data);
-        if (t_WWW.error != null)
-        {
-            Debug.LogError("error : " + t_data);
-            return string.Empty;
-        }
 
         // Blocks the calling thread until the WWW request completes.
         while (!t_WWW.isDone)
         {
             //等待这个文件被解析出来  
+        }
+        if (t_WWW.error != null)
+        {
+            Debug.LogError("error : " + t_data);
+            return string.Empty;
         }
         Debug.Log("t_WWW.text=  " + t_WWW.text);
         return t_WWW.text;

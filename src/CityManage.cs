@@ -41,8 +41,7 @@ public class CityManage : MonoBehaviour
     bool first=true;
 
     /// <summary>
-    /// Handlers are added with +=, so a second instance or a reload adds a second copy of each and
-    /// every call then runs twice.
+    /// Handlers are added with += here and taken off in OnDestroy, so a reload leaves no copy behind.
     /// </summary>
     void Awake()
     {
@@ -60,6 +59,19 @@ public class CityManage : MonoBehaviour
 
         // using_site is 1-based; the station index used here is using_site - 1.
         StationWake(CityData.city_c.city [0].using_site);
+    }
+    void OnDestroy()
+    {
+        GoLeftDoor -= SetLeftDoor;
+        GoRightDoor -= SetRightDoor;
+        nextStation -= NextStationSet;
+        reStation -= ReStation;
+        recycleWaiting -= RecycleWaiting;
+        settlement -= Settlement;
+        stationClean -= StationClean;
+        clickStop -= ClickTrainStop;
+        pauseCall -= PauseGame;
+        playCall -= PlayGame;
     }
     void PauseGame() {
        gamePause_city=true;
@@ -285,7 +297,7 @@ public class CityManage : MonoBehaviour
             }
             else
             {
-                toward = -1;
+                toward = 1;
                 return s + 1;
             }
         }

@@ -111,9 +111,9 @@ public class Cumulative : MonoBehaviour
     void RollAt(int t)
     {
         nowCoin = t;
+        nowCoinSave = t;
         if (t >= 10000000)
         {
-            nowCoinSave = t;
             // Large values drop the last three digits, e.g. 12,345,678 shows as "12345k".
             rollText.text = (t / 1000) + "k";
         }

@@ -60,7 +60,7 @@ public class DoorCollider : MonoBehaviour
         int leftPrice = Ticket_Level.GetTicketPrice();
         int tm = Ticket_Max.GetTicketMax();
         //票价
-        int ticket = leftPrice + Mathf.RoundToInt(rr * (tm - leftPrice) / cc);
+        int ticket = leftPrice + Mathf.RoundToInt(rr * (tm - leftPrice) / (float)cc);
         int nn;
         if (tr.GetBonusIf())
         {

@@ -27,10 +27,15 @@ public class EggOpened : MonoBehaviour {
     // Use this for initialization
     void Start () {
         animator = GetComponent<Animator>();
-        // The handlers are added to static delegates at Start and never removed, so the delegate
-        // holds this instance after it is destroyed.
+        // The handlers are added to static delegates at Start and removed in OnDestroy.
         eggopened += StartEffect;
         eggrotate += RotateEff;
+    }
+
+    private void OnDestroy()
+    {
+        eggopened -= StartEffect;
+        eggrotate -= RotateEff;
     }
 
     public void PanelOpenShowCardOut()

@@ -91,7 +91,7 @@ public class Person : MonoBehaviour
                     else {
                         path[0] = ori;
                     }
-                    dir = obj.transform.position - path[0].normalized;
+                    dir = obj.transform.position - path[0];
                     obj.transform.Translate( -dir.normalized * 1.5f * Time.fixedDeltaTime, Space.World);
 
                     transform.LookAt(new Vector3(path[0].x, transform.position.y, path[0].z));

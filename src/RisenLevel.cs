@@ -10,6 +10,7 @@ public class RisenLevel : MonoBehaviour
     public Text car_level;
 
     public Image [] btns;
+    Tweener closing;
 
     // Use this for initialization
     void Start()
@@ -21,8 +22,9 @@ public class RisenLevel : MonoBehaviour
     void OnEnable()
     {
         // A tween from the current position to itself moves nothing; it only serves as a 4-second
-        // timer that closes the panel on completion.
-        DOTween.To(()=>this.transform.position,(x)=>this.transform.position = x,transform.position,4f).OnComplete(Back);
+        // timer that closes the panel on completion. The timer of an earlier opening is killed.
+        DOTween.Kill(closing);
+        closing = DOTween.To(()=>this.transform.position,(x)=>this.transform.position = x,transform.position,4f).OnComplete(Back);
     }
     //返回
     void Back ()

@@ -75,6 +75,11 @@ public class ShowCar : MonoBehaviour
         clicklookthis += ClickLook;
         SetAddCardButton();
     }
+    void OnDestroy()
+    {
+        lookatthis -= LookAtThis;
+        clicklookthis -= ClickLook;
+    }
 
     public void Chain_CarBuy()
     {
@@ -83,6 +88,10 @@ public class ShowCar : MonoBehaviour
         if (buying_state != 0)
         {
             if (CityData.city_c.city[0].coin < subUsing.coin)
+            {
+                t.sprite = sr[0];
+            }
+            else
             {
                 t.sprite = sr[1];
             }
@@ -262,6 +271,8 @@ public class ShowCar : MonoBehaviour
                 car_bonusSprite.sprite = bonusSp[2];
                 break;
             default:
+                car_bonusSeason.text = "";
+                car_bonusSprite.sprite = null;
                 break;
         }
         // bonus is a multiplier, e.g. 1.25 shows "+25%".

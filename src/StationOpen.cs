@@ -17,6 +17,7 @@ public class StationOpen : MonoBehaviour
     /// 计算目标是否完成
     /// </summary>
     private bool taskSuceess;
+    private Tween spin;
     /// <summary>
     /// 任务进度条
     /// </summary>
@@ -127,7 +128,7 @@ public class StationOpen : MonoBehaviour
     private int SliderMax;
 
     /// <summary>
-    /// Static, so any component can report progress. Instances attach in Start and never detach.
+    /// Static, so any component can report progress. Instances attach in Start and detach in OnDestroy.
     /// </summary>
     public static COpen totalAdd;//总收入回调接口
 
@@ -156,6 +157,14 @@ public class StationOpen : MonoBehaviour
         // copy.
         vv1 = tv1.position;
         vv2 = tv2.position;
+    }
+
+    private void OnDestroy()
+    {
+        totalAdd -= TotalAdd;
+        iceAdd -= IceAdd;
+        milkAdd -= MilkAdd;
+        ticketAdd -= TicketAdd;
     }
 
     /// <summary>
@@ -211,7 +220,8 @@ public class StationOpen : MonoBehaviour
     private void MakeSureLockStation()
     {
         // Picks the first unused station in array order. If every station is used, lockStation
-        // keeps its previous value.
+        // is null and no challenge opens.
+        lockStation = null;
         for (int i = 0; i < CityData.city_c.Stations.Length; i++)
         {
             if (!CityData.city_c.Stations[i].used)
@@ -230,7 +240,8 @@ public class StationOpen : MonoBehaviour
     /// </summary>
     public void TimeReverce()
     {
-        if (tasking)
+        // With every station open there is no challenge to time.
+        if (tasking && lockStation != null)
         {
             // The timer fails only below zero, so "00:00:00" stays on screen for one full tick
             // before TaskDefeat.
@@ -419,7 +430,7 @@ public class StationOpen : MonoBehaviour
         taskSlederCopy.value = target;
         // This is reached on every gain, so each gain at or above the target calls TaskSuccess
         // again.
-        if (target >= 1)
+        if (target >= 1 && lockStation != null)
         {
             TaskSuccess();
         }
@@ -434,14 +445,19 @@ public class StationOpen : MonoBehaviour
     private void TaskSuccess()
     {
         btn_open.gameObject.SetActive(true);
-        // Rotates the button 180 degrees per second. Each call adds another looping tween.
-        Tween t = DOTween.To(
-            () => btn_open.transform.eulerAngles,
-            x => btn_open.transform.eulerAngles = x,
-            btn_open.transform.eulerAngles + new Vector3(0,0,180),
-            1);
-        // Linear ease keeps the spin smooth between loops.
-        t.SetLoops(1000).SetEase(Ease.Linear);
+        // Rotates the button 180 degrees per second. The spin starts once a challenge; TaskRestart
+        // clears taskSuceess for the next one.
+        if (!taskSuceess)
+        {
+            taskSuceess = true;
+            spin = DOTween.To(
+                () => btn_open.transform.eulerAngles,
+                x => btn_open.transform.eulerAngles = x,
+                btn_open.transform.eulerAngles + new Vector3(0,0,180),
+                1);
+            // Linear ease keeps the spin smooth between loops.
+            spin.SetLoops(1000).SetEase(Ease.Linear);
+        }
         tasking = false;
     }
 
@@ -451,6 +467,7 @@ public class StationOpen : MonoBehaviour
     public void StateSuccessOpenStation()
     {
         btn_open.gameObject.SetActive(false);
+        DOTween.Kill(spin);
         UIPanelControl.changePanel(1);
         gameObject.SetActive(true);
         // Marking the station used makes the next MakeSureLockStation skip it.

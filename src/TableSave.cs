@@ -14,8 +14,8 @@ public class TableSave : MonoBehaviour
     /// </summary>
     public delegate void Data();
     /// <summary>
-    /// This delegate is static and nothing here clears it, so every Awake of every instance adds
-    /// the four writers again.
+    /// This delegate is static; each instance adds its four writers in Awake and takes them off in
+    /// OnDestroy.
     /// </summary>
     public static Data saveData;
     // Use this for initialization
@@ -26,6 +26,13 @@ public class TableSave : MonoBehaviour
         saveData += CreatConfigJson_Subways;
         saveData += CreatConfigJson_City;
         saveData += CreatConfigJson_Card;
+    }
+    void OnDestroy()
+    {
+        saveData -= CreatConfigJson_Stations;
+        saveData -= CreatConfigJson_Subways;
+        saveData -= CreatConfigJson_City;
+        saveData -= CreatConfigJson_Card;
     }
     /// <summary>
     /// OnDisable also runs when the object is destroyed and when the application quits, so progress
@@ -327,16 +334,16 @@ public class TableSave : MonoBehaviour
             filePath = "file:///" + Application.streamingAssetsPath + path;
         }
         WWW www = new WWW(filePath);
+        // The empty loop blocks the calling thread until the request finishes.
+        while (!www.isDone)
+        {
+        }
         // An error found here returns an empty string, so callers must treat empty text as a
         // failed read.
         if (www.error != null)
         {
             Debug.LogError("error : " + filePath);
             return string.Empty;
-        }
-        // The empty loop blocks the calling thread until the request finishes.
-        while (!www.isDone)
-        {
         }
         Debug.Log("t_WWW.text=  " + www.text);
         return www.text;

@@ -12,8 +12,8 @@ public class TableSave_T : MonoBehaviour
 {
     public delegate void Data();
     /// <summary>
-    /// This delegate is static and separate from TableSave.saveData, and each Awake adds the four
-    /// writers again.
+    /// This delegate is static and separate from TableSave.saveData; each instance adds its four
+    /// writers in Awake and takes them off in OnDestroy.
     /// </summary>
     public static Data saveData;
     // Use this for initialization
@@ -25,6 +25,13 @@ public class TableSave_T : MonoBehaviour
         saveData += CreatConfigJson_Subways;
         saveData += CreatConfigJson_City;
         saveData += CreatConfigJson_Card;
+    }
+    void OnDestroy()
+    {
+        saveData -= CreatConfigJson_Stations;
+        saveData -= CreatConfigJson_Subways;
+        saveData -= CreatConfigJson_City;
+        saveData -= CreatConfigJson_Card;
     }
     /// <summary>
     /// OnDisable also runs on destroy and on application quit, so the serialized save is written at
@@ -313,14 +320,14 @@ public class TableSave_T : MonoBehaviour
             filePath = "file:///" + Application.streamingAssetsPath + path;
         }
         WWW www = new WWW(filePath);
+        // The empty loop blocks the calling thread until the request finishes.
+        while (!www.isDone)
+        {
+        }
         if (www.error != null)
         {
             Debug.LogError("error : " + filePath);
             return string.Empty;
-        }
-        // The empty loop blocks the calling thread until the request finishes.
-        while (!www.isDone)
-        {
         }
         Debug.Log("t_WWW.text=  " + www.text);
         return www.text;

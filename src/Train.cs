@@ -91,6 +91,14 @@ public class Train : MonoBehaviour
         eggAuto += EggGet;
         stop = true;
     }
+    void OnDestroy()
+    {
+        GetOnDerection -= PersonGetOn;
+        GetOutDerection -= PersonGetOut;
+        departure -= TrainDeparture;
+        arriving -= PersonOut;
+        eggAuto -= EggGet;
+    }
 
     void Start()
     {

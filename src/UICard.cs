@@ -127,8 +127,9 @@ public class UICard : MonoBehaviour {
         if (b)
         {
             transform.SetSiblingIndex(0);
-            // A new card moves to the top and the displayed count rises by one.
-            CountChangeShow(1);
+            // A new card moves to the top and the displayed count rises by one, unless the row was
+            // built after the copy was added and already counts it.
+            if (showHave < card_t.egg_have) CountChangeShow(1);
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity's player loop (UnityEngine): sends the lifecycle messages, runs frames, fixed steps,
-// trigger checks, Invoke timers and destroys. Player is the small public driver the host calls.
+// trigger checks, Invoke timers and destroys (OnDisable, then OnDestroy for a script that woke). Player is
+// the small public driver the host calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -189,11 +190,13 @@ namespace UnityEngine
                 {
                     if (g.activeInHierarchy) ActiveChanged(g, false);
                     if (g.transform.parentTf == null) roots.Remove(g); else g.transform.parentTf.children.Remove(g.transform);
+                    foreach (var x in Walk(g).ToArray()) foreach (var c in x.components) if (c is MonoBehaviour mb && mb.awoken) Send(mb, "OnDestroy");
                     foreach (var x in Walk(g).ToArray()) { x.destroyed = true; foreach (var c in x.components) c.destroyed = true; }
                 }
                 else if (o is Component c)
                 {
                     if (c is MonoBehaviour mb && mb.awoken && mb.isActiveAndEnabled) Send(mb, "OnDisable");
+                    if (c is MonoBehaviour mb2 && mb2.awoken) Send(mb2, "OnDestroy");
                     c.destroyed = true;
                     c.gameObject.components.Remove(c);
                 }
