@@ -38,11 +38,14 @@ public class EggBookTests
     public void EggRandMakesTheFirstOrLastCardCertainAndAFullCardTurnsIntoGems()
     {
         var first = new HostRun().Table("Card", c => { foreach (var k in c) { k!["egg_rand"] = 0; k["egg_total"] = 99; } c[0]!["egg_rand"] = 1; });
-        first.Run("click eggs; wait 1; click openten; wait 4; screen");
+        first.Run("click eggs; wait 1; click openten; wait 4; screen; click closeeggs; wait 1; click cars; wait 2; click card1; wait 1; screen");
         var drawn = All(first.Screens[0], "item").Where(x => x != "10" && x != "1000" && x != "60s").ToArray();
         Assert.NotEmpty(drawn);
         Assert.All(drawn, x => Assert.Equal("Milky", x));
         Assert.Equal(drawn.Length, (int)first.CityC()["Cards"]![0]!["egg_have"]!);
+        // The book was built by the first new card, after its copy was counted: no extra one shows.
+        Assert.Equal("Milky", Shown(first.Screens[1], "cardname"));
+        Assert.Equal(drawn.Length.ToString(), Shown(first.Screens[1], "cardcount"));
 
         var full = new HostRun().Table("Card", c => { foreach (var k in c) k!["egg_rand"] = 0; c[5]!["egg_rand"] = 1; c[5]!["egg_have"] = 3; });
         full.Run("click eggs; wait 1; click openten; wait 3; screen; wait 2; screen");
@@ -55,6 +58,19 @@ public class EggBookTests
         Assert.Equal(tens + gold, after.Count(x => x == "10"));
         Assert.Equal(100 - 72 + 10 * tens + 10 * gold, Number(Shown(full.Screens[1], "gems")!));
         Assert.Equal(3, (int)full.CityC()["Cards"]![5]!["egg_have"]!);
+    }
+
+    [Fact]
+    public void ADestroyedEggTakesItsHandlersOffTheStaticCallbacks()
+    {
+        var egg = new UnityEngine.GameObject("egg");
+        egg.AddComponent<EggOpened>();
+        UnityEngine.Player.Frame();
+        Assert.NotNull(EggOpened.eggopened);
+        UnityEngine.Object.Destroy(egg);
+        UnityEngine.Player.Frame();
+        Assert.Null(EggOpened.eggopened);
+        Assert.Null(EggOpened.eggrotate);
     }
 
     [Fact]

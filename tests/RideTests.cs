@@ -44,13 +44,14 @@ public class RideTests
     [Fact]
     public void NextStationTurnsBackAtTheEndsOfTheOpenLine()
     {
-        var cases = new[] { (2, "++---", 1), (5, "++-++", 4), (1, "++---", 2) };
-        foreach (var (site, open, next) in cases)
+        // The last case runs four laps: 5, 4, 3, then back to 4 and on to 5 past the gap at 2.
+        var cases = new[] { (2, "++---", 9, 1), (5, "++-++", 9, 4), (1, "++---", 9, 2), (5, "+-+++", 55, 5) };
+        foreach (var (site, open, wait, next) in cases)
         {
             var h = new HostRun()
                 .Table("City", c => c[0]!["using_site"] = site)
-                .Table("Stations", s => { for (int i = 0; i < 5; i++) s[i]!["used"] = open[i] == '+'; });
-            h.Run("wait 1; click start; wait 9");
+                .Table("Stations", s => { for (int i = 0; i < 5; i++) s[i]!["used"] = open[i] == '+'; s[1]!["challenge_second"] = 600; });
+            h.Run($"wait 1; click start; wait {wait}");
             Assert.Contains($"\"using_site\":{next}", File.ReadAllText(Path.Combine(h.Saves, "city_c")));
         }
     }
@@ -90,6 +91,21 @@ public class RideTests
         h.Run("wait 1; click start; wait 14.5; screen");
         Assert.NotEmpty(Lines(h.Screens[0], "ticket"));
         Assert.All(Lines(h.Screens[0], "ticket"), l => Assert.True(l == "ticket: +8" || l == "ticket: +10", l));
+    }
+
+    [Fact]
+    public void AStuckRiderOutsideIsSteeredTowardTheDoor()
+    {
+        var go = new GameObject("stuck");
+        go.transform.tag = "PersonOutside";
+        go.transform.position = new Vector3(5, 0, 1);
+        var p = go.AddComponent<Person>();
+        p.ori = new Vector3(6, 0, 0.3f);
+        p.path.Add(new Vector3(5, 0, 3));
+        float before = (go.transform.position - p.ori).magnitude;
+        Player.Frame();
+        Assert.True((go.transform.position - p.ori).magnitude < before, go.transform.position.ToString());
+        UnityEngine.Object.Destroy(go);
     }
 
     [Fact]
