@@ -195,8 +195,11 @@ namespace UnityEngine
                 }
                 else if (o is Component c)
                 {
-                    if (c is MonoBehaviour mb && mb.awoken && mb.isActiveAndEnabled) Send(mb, "OnDisable");
-                    if (c is MonoBehaviour mb2 && mb2.awoken) Send(mb2, "OnDestroy");
+                    if (c is MonoBehaviour mb && mb.awoken)
+                    {
+                        if (mb.isActiveAndEnabled) Send(mb, "OnDisable");
+                        Send(mb, "OnDestroy");
+                    }
                     c.destroyed = true;
                     c.gameObject.components.Remove(c);
                 }
