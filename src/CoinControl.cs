@@ -60,8 +60,8 @@ public class CoinControl : MonoBehaviour
     {
         icelevelc.Chain_IceLevel();
         milklevelc.Chain_MilkLevel();
-        ticketmaxc.Chain_IceLevel();
-        ticketc.Chain_IceLevel();
+        ticketmaxc.Chain_TicketMax();
+        ticketc.Chain_TicketLevel();
 
         showcar.Chain_CarBuy();
     }

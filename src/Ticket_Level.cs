@@ -18,7 +18,7 @@ public class Ticket_Level : MonoBehaviour {
         CulCostCoin_TicketLevel();
     }
 
-    public void Chain_IceLevel() {
+    public void Chain_TicketLevel() {
         if (CityData.city_c.city[0].coin >= Cost_CoinLevel) {
             t.sprite = sr[0];
         } else {

@@ -23,7 +23,7 @@ public class Ticket_Max : MonoBehaviour
         CulCostCoin_TicketMax();
     }
 
-    public void Chain_IceLevel()
+    public void Chain_TicketMax()
     {
         // sr[0] is the affordable sprite, sr[1] the unaffordable one.
         if (CityData.city_c.city[0].coin >= Cost_CoinLevel)
