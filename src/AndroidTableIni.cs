@@ -26,17 +26,17 @@ public class AndroidTableIni : MonoBehaviour {
     }
     void NewCreatJson()
     {
-        CreatToPrisentData("Card");
-        CreatToPrisentData("City");
-        CreatToPrisentData("Subways");
-        CreatToPrisentData("Stations");
+        CreatToPersistentData("Card");
+        CreatToPersistentData("City");
+        CreatToPersistentData("Subways");
+        CreatToPersistentData("Stations");
         TableInit_Station();
     }
     /// <summary>
     /// Writes a copy only when the target file does not exist yet, so saved progress is never
     /// overwritten.
     /// </summary>
-    void CreatToPrisentData(string name)
+    void CreatToPersistentData(string name)
     {
        
 

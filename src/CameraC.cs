@@ -24,10 +24,10 @@ public class CameraC : MonoBehaviour
         switch (s)
         {
             case 0:
-                cameramove.SetrMo(true);
+                cameramove.SetMoving(true);
                 break;
             case 1:
-                cameramove.SetrMo(false);
+                cameramove.SetMoving(false);
                 cam.transform.position = closeUp.position;
                 break;
         }
@@ -45,23 +45,23 @@ public class CameraC : MonoBehaviour
         canvas.worldCamera = cam;
     }
 
-    public void CameraCloaserCarModel()
+    public void CameraCloserCarModel()
     {
-        cameramove.SetrMo(false);
+        cameramove.SetMoving(false);
         DOTween.To(() => cam.transform.position, x => cam.transform.position = x, carNear.position, 0.5f);
     }
 
     public void CameraFarCarModel()
     {
-        cameramove.SetrMo(false);
+        cameramove.SetMoving(false);
         Tweener t = DOTween.To(() => cam.transform.position, x => cam.transform.position = x, carFar.position, 0.5f);
         // Following resumes only once the camera has pulled back.
-        t.OnComplete(() => cameramove.SetrMo(true));
+        t.OnComplete(() => cameramove.SetMoving(true));
     }
 
     public void ToNewStation()
     {
-        cameramove.SetrMo(false);
+        cameramove.SetMoving(false);
         cam.transform.position = newStation.position;
     }
 }

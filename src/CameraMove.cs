@@ -26,7 +26,7 @@ public class CameraMove : MonoBehaviour
         startingDistance = distance.magnitude;
         isrunning = true;
     }
-    public void SetrMo(bool g)
+    public void SetMoving(bool g)
     {
         SetMove = g;
 

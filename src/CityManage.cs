@@ -215,7 +215,7 @@ public class CityManage : MonoBehaviour
             p.transform.SetParent(line[j].transform) ;
             p.transform.position = origle;
             p.transform.forward = new Vector3(0, 0, -1);
-            p.ChangeModle();
+            p.ChangeModel();
         }
 
     }

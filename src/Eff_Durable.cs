@@ -23,7 +23,7 @@ public class Eff_Durable : MonoBehaviour
     /// <summary>
     /// Shows or hides the broken-car effect.
     /// </summary>
-    public void DurabvleZero(bool b)
+    public void DurableZero(bool b)
     {
         zero.SetActive(b);
     }

@@ -53,7 +53,7 @@ public class MonthSeason : MonoBehaviour
 
         CityManage.settlement.Invoke();
         eggbtn.OneSecond();
-        sopen.TimeReverce();
+        sopen.TimeReverse();
         effdurable.BonusTimeReverse();
 
         showcar.SecondRepair();

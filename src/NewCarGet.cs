@@ -23,13 +23,13 @@ public class NewCarGet : MonoBehaviour {
         carsObj[th.id - 1].gameObject.SetActive(false);
     }
 
-    private void Tweeen2() {
+    private void Tween2() {
         Tweener t2 = DOTween.To(() => carsObj[th.id - 1].transform.localScale,
            x => carsObj[th.id - 1].transform.localScale = x, new Vector3(0.9f, 0.9f, 0.9f), 0.4f);
-        t2.OnComplete(Tweeen3);
+        t2.OnComplete(Tween3);
     }
 
-    private void Tweeen3() {
+    private void Tween3() {
         Tweener t3 = DOTween.To(() => carsObj[th.id - 1].transform.localScale,
        x => carsObj[th.id - 1].transform.localScale = x, new Vector3(1, 1, 1), 0.4f);
     }
@@ -43,7 +43,7 @@ public class NewCarGet : MonoBehaviour {
         carsObj[th.id - 1].gameObject.SetActive(true);
         t1 = DOTween.To(() => carsObj[th.id - 1].transform.localScale,
                  x => carsObj[th.id - 1].transform.localScale = x, new Vector3(1.1f, 1.1f, 1.1f), 0.75f);
-        t1.OnComplete(Tweeen2);
+        t1.OnComplete(Tween2);
     }
 
     public void ClosNewCarPanel() {

@@ -19,10 +19,10 @@ public class OpenFailed : MonoBehaviour {
         lTime = 10;
         Tweener t1 = DOTween.To(() => lockTime.color,
               x => lockTime.color = x, Color.white, 1).SetUpdate(true).SetLoops(10);
-        t1.OnStepComplete(OneSecondChangeTIme);
+        t1.OnStepComplete(OneSecondChangeTime);
     }
 
-    private void OneSecondChangeTIme() {
+    private void OneSecondChangeTime() {
         lTime--;
         lockTime.text = lTime.ToString();
         if (lTime <= 0) {

@@ -27,7 +27,7 @@ public class Person : MonoBehaviour
     {
         obj.transform.position = v;
     }
-    public void ChangeModle() {
+    public void ChangeModel() {
         int n = Random.Range(0, People.Length);
         for (int i = 0; i < People.Length; i++)
         {

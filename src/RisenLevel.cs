@@ -16,7 +16,7 @@ public class RisenLevel : MonoBehaviour
     void Start()
     {
         btns[0].gameObject.AddComponent<Button>().onClick.AddListener(Back);
-        btns[1].gameObject.AddComponent<Button>().onClick.AddListener(TrunPaneleCar);
+        btns[1].gameObject.AddComponent<Button>().onClick.AddListener(TurnPanelCar);
     }
     //入场动画
     void OnEnable()
@@ -31,7 +31,7 @@ public class RisenLevel : MonoBehaviour
     {
         gameObject.SetActive(false);
     }
-    void TrunPaneleCar ()
+    void TurnPanelCar ()
     {
         UIPanelControl.changePanel(3);
     }

@@ -156,7 +156,7 @@ public class ShowCar : MonoBehaviour
         // Opening the showroom pauses the city and moves the camera in; closing reverses this and
         // re-applies the car in use.
         CityManage.sceneCamera = 0;
-        camc.CameraCloaserCarModel();
+        camc.CameraCloserCarModel();
     }
     private void OnDisable()
     {
@@ -228,7 +228,7 @@ public class ShowCar : MonoBehaviour
             gridUsing.SetNowUsing(true);
             ChangeShow();
             //change model
-            train.LaughingChangeCar(subUsing.id);
+            train.LookingChangeCar(subUsing.id);
         }
     }
     void ChangeShow()
@@ -241,15 +241,15 @@ public class ShowCar : MonoBehaviour
         SetCal();
         IfShowRepair();
         ChangeCardShow();
-        PersonEmotionAndTrainSkoke();
+        PersonEmotionAndTrainSmoke();
         CarOpenOrCanBuy();
     }
 
-    void PersonEmotionAndTrainSkoke()
+    void PersonEmotionAndTrainSmoke()
     {
         //passengers are excited when driving bonus car
         train.ChangPersonEmotion(subUsing.type);
-        efd.DurabvleZero(subUsing.durable <= 0);
+        efd.DurableZero(subUsing.durable <= 0);
     }
     void ChangeCarImage()
     {

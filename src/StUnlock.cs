@@ -14,10 +14,10 @@ public class StUnlock : MonoBehaviour {
     private void Start() {
         // Reads the shared static, so every instance shows the same next station.
         GetUnlockNum_Challenge();
-        gameObject.GetComponent<Button>().onClick.AddListener(OpenChllengeDefeat);
+        gameObject.GetComponent<Button>().onClick.AddListener(OpenChallengeDefeat);
     }
 
-    private void OpenChllengeDefeat() {
+    private void OpenChallengeDefeat() {
         UIPanelControl.changePanelOver(2);
     }
 

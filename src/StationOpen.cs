@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Timed unlock panel for the first station whose used flag is false. Progress arrives through the
-/// static callbacks, and the countdown advances once per TimeReverce call.
+/// static callbacks, and the countdown advances once per TimeReverse call.
 /// </summary>
 public class StationOpen : MonoBehaviour
 {
@@ -139,7 +139,7 @@ public class StationOpen : MonoBehaviour
     public static COpen ticketAdd;
 
     /// <summary>
-    /// While true, TimeReverce counts down. TaskSuccess clears it, which freezes the timer once the
+    /// While true, TimeReverse counts down. TaskSuccess clears it, which freezes the timer once the
     /// goal is met.
     /// </summary>
     public static bool tasking;
@@ -238,7 +238,7 @@ public class StationOpen : MonoBehaviour
     /// <summary>
     /// 计时器
     /// </summary>
-    public void TimeReverce()
+    public void TimeReverse()
     {
         // With every station open there is no challenge to time.
         if (tasking && lockStation != null)
@@ -500,12 +500,12 @@ public class StationOpen : MonoBehaviour
         MakeSureLockStation();
         stunlock.ReStart();
         creatp.ReStart();
-        TaskeShowReset();
+        TaskShowReset();
     }
     /// <summary>
     /// 回归原位和原大小
     /// </summary>
-    private void TaskeShowReset()
+    private void TaskShowReset()
     {
         // Resets to screen coordinates: horizontal centre, a quarter of the way up from the
         // bottom.

@@ -179,7 +179,7 @@ public class Train : MonoBehaviour
         caring.gameObject.SetActive(true);
         ChangPersonEmotion(CityData.city_c.Subways[CityData.city_c.city[0].using_car - 1].type);
     }
-    public void LaughingChangeCar(int id)
+    public void LookingChangeCar(int id)
     {
         if (caring == null)
         {
@@ -200,7 +200,7 @@ public class Train : MonoBehaviour
         {
             if (dooropen)
             {
-                NotAlowGoOut(p);
+                NotAllowGoOut(p);
             }
         }
         else
@@ -208,7 +208,7 @@ public class Train : MonoBehaviour
             passager.Add(p);
         }
     }
-    void NotAlowGoOut(Person p)
+    void NotAllowGoOut(Person p)
     {
         //有乘客已上车
         bool t = false;
@@ -358,11 +358,11 @@ public class Train : MonoBehaviour
             ReCar();
             caring.OpenDoor();
         }
-        AutoCOllect();
+        AutoCollect();
         ChangPersonEmotion(CityData.city_c.Subways[CityData.city_c.city[0].using_car - 1].type);
     }
 
-    void AutoCOllect()//自动收集
+    void AutoCollect()//自动收集
     {
 
         isale.IceCoinSelect();
@@ -754,7 +754,7 @@ public class Train : MonoBehaviour
             if (CityData.city_c.Subways[CityData.city_c.city[0].using_car - 1].durable <=0)
             {
                 CityData.city_c.Subways[CityData.city_c.city[0].using_car - 1].durable = 0;
-                efd.DurabvleZero(true);
+                efd.DurableZero(true);
                 SetTrainSpeed(0);
             }
             efd.DurableInsufficient(true);
@@ -763,7 +763,7 @@ public class Train : MonoBehaviour
         else
         {
             efd.DurableInsufficient(false);
-            efd.DurabvleZero(false);
+            efd.DurableZero(false);
             // Speed is restored only if wear had stopped the train; an active speed-up is kept.
             if (Tscale < 1)
             {
