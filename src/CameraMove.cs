@@ -12,7 +12,7 @@ public class CameraMove : MonoBehaviour
     private Vector3 relativePos;
     private Transform myTransform;
     private Vector3 direct;
-    private float acceletate_sub = 0.025f;
+    private float accelerate_sub = 0.025f;
     private float accelerate;
     public bool isrunning = true;
     public bool SetMove = true;

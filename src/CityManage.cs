@@ -33,7 +33,7 @@ public class CityManage : MonoBehaviour
     private List<Person> waitingPerson;
     private Tweener TWstop;
     private int toward = 1;
-    private bool PrepairNext = true;
+    private bool PrepareNext = true;
     private bool gamePause_city;
     public GameObject stopClick;
     public GameObject[] line;
@@ -242,11 +242,11 @@ public class CityManage : MonoBehaviour
     }
     public void NextStationSet()
     {
-     // PrepairNext makes the switch run once per departure; ReStation sets it back only after the
+     // PrepareNext makes the switch run once per departure; ReStation sets it back only after the
      // city has moved at least 10 units in x.
-     if (PrepairNext)
+     if (PrepareNext)
         {
-            PrepairNext = false;
+            PrepareNext = false;
             ReSettlement();
             // Moves the new station 50 units off in x, presumably so it can be brought in later;
             // ReStation accepts any x of 10 or more as moved away.
@@ -315,7 +315,7 @@ public class CityManage : MonoBehaviour
         if (this.transform.position.x >= 10)
         {
             this.transform.position = Vector3.zero;
-            PrepairNext = true;
+            PrepareNext = true;
         }
     }
     private void Update()

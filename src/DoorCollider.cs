@@ -34,7 +34,7 @@ public class DoorCollider : MonoBehaviour
             SetOnTrain(other);
             Person p = other.GetComponent<Person>();
             //通知成员计算锁定
-            Train.GetOnDerection(p);
+            Train.GetOnDetection(p);
             AddTicketCoin(p);
         }
         else if (other.transform.CompareTag("Person"))
@@ -45,7 +45,7 @@ public class DoorCollider : MonoBehaviour
         {
             //下车
             Person p = other.GetComponent<Person>();
-            Train.GetOutDerection(p);
+            Train.GetOutDetection(p);
             CityManage.recycleWaiting(p);
 
         }
@@ -91,8 +91,8 @@ public class DoorCollider : MonoBehaviour
         Person p = other.GetComponent<Person>();
         p.path.Clear();
         // The door-side point's z is the door's z minus 0.3, kept within -0.85 to 0.3.
-        float x = Mathf.Clamp((transform.position.z - 0.3f), -0.85f, 0.3f);
-        Vector3 nn = new Vector3((other.transform.position.x + transform.position.x) / 2, other.transform.position.y, x);
+        float z = Mathf.Clamp((transform.position.z - 0.3f), -0.85f, 0.3f);
+        Vector3 nn = new Vector3((other.transform.position.x + transform.position.x) / 2, other.transform.position.y, z);
         p.path.Clear();
         p.path.Add(nn);
         float t = UnityEngine.Random.Range(-1.4f, 1.4f);

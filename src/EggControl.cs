@@ -24,7 +24,7 @@ public class EggControl : MonoBehaviour {
     public Sprite[] egg_sp;
     public Sprite[] card;
     public CameraC camc;
-    private bool IsOnleOnce;
+    private bool IsOnlyOnce;
     public GameObject[] panel_show;
     public EggOpened op;
     public Eff_Durable effdurable;
@@ -82,8 +82,8 @@ public class EggControl : MonoBehaviour {
     /// </summary>
     public void EggOpened()
     {
-        panel_show[0].SetActive(IsOnleOnce);
-        panel_show[1].SetActive(!IsOnleOnce);
+        panel_show[0].SetActive(IsOnlyOnce);
+        panel_show[1].SetActive(!IsOnlyOnce);
     }
 
     public void EggOpenOver()
@@ -143,10 +143,10 @@ public class EggControl : MonoBehaviour {
         if(!EggIsOpened && CityData.city_c.city[0].randTime>0)
         {
             EggIsOpened = true;
-            IsOnleOnce = false;
+            IsOnlyOnce = false;
             for (int i = CityData.city_c.city[0].randTime-1; i>=0; i--)
             {
-                OpenEgg(IsOnleOnce);
+                OpenEgg(IsOnlyOnce);
             }
             op.StartAnim();
         }
@@ -161,8 +161,8 @@ public class EggControl : MonoBehaviour {
                 // Adds one egg and takes 9 gems; OpenEgg then consumes that same egg.
                 UpdateEggCount(1, 9);
                 EggIsOpened = true;
-                IsOnleOnce = true;
-                OpenEgg(IsOnleOnce);
+                IsOnlyOnce = true;
+                OpenEgg(IsOnlyOnce);
                 op.StartAnim();
             }
         }
@@ -177,10 +177,10 @@ public class EggControl : MonoBehaviour {
                 // Example: 10 eggs for 72 gems, which is 18 fewer than ten single opens at 9 each.
                 UpdateEggCount(10, 72);
                 EggIsOpened = true;
-                IsOnleOnce = false;
+                IsOnlyOnce = false;
                 for (int i = 0; i < 10; i++)
                 {
-                    OpenEgg(IsOnleOnce);
+                    OpenEgg(IsOnlyOnce);
                 }
                 op.StartAnim();
             }

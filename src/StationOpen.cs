@@ -16,7 +16,7 @@ public class StationOpen : MonoBehaviour
     /// <summary>
     /// 计算目标是否完成
     /// </summary>
-    private bool taskSuceess;
+    private bool taskSuccess;
     private Tween spin;
     /// <summary>
     /// 任务进度条
@@ -446,10 +446,10 @@ public class StationOpen : MonoBehaviour
     {
         btn_open.gameObject.SetActive(true);
         // Rotates the button 180 degrees per second. The spin starts once a challenge; TaskRestart
-        // clears taskSuceess for the next one.
-        if (!taskSuceess)
+        // clears taskSuccess for the next one.
+        if (!taskSuccess)
         {
-            taskSuceess = true;
+            taskSuccess = true;
             spin = DOTween.To(
                 () => btn_open.transform.eulerAngles,
                 x => btn_open.transform.eulerAngles = x,
@@ -496,7 +496,7 @@ public class StationOpen : MonoBehaviour
     /// </summary>
     public void TaskRestart()
     {
-        taskSuceess = false;
+        taskSuccess = false;
         MakeSureLockStation();
         stunlock.ReStart();
         creatp.ReStart();

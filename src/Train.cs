@@ -9,7 +9,7 @@ using DG.Tweening;
 public class Train : MonoBehaviour
 {   
     public delegate void detection(Person p);
-    public delegate void Dirving();
+    public delegate void Driving();
     //游戏控制
     public GameStart touchStart;
     public static List<Person> passager;
@@ -21,8 +21,8 @@ public class Train : MonoBehaviour
     public GameObject[] showing;
     static Collider leftDoor;
     static Collider rightDoor;
-    public static detection GetOnDerection, GetOutDerection;
-    public static Dirving departure, arriving, eggAuto;
+    public static detection GetOnDetection, GetOutDetection;
+    public static Driving departure, arriving, eggAuto;
     #region//火车驱动
     public CreatStationPoint csp;
     public MonthSeason MSon;//季节主题
@@ -84,8 +84,8 @@ public class Train : MonoBehaviour
         passager = new List<Person>();
         // Other scripts call these static delegates to reach this instance without holding a
         // reference to it.
-        GetOnDerection += PersonGetOn;
-        GetOutDerection += PersonGetOut;
+        GetOnDetection += PersonGetOn;
+        GetOutDetection += PersonGetOut;
         departure += TrainDeparture;
         arriving += PersonOut;
         eggAuto += EggGet;
@@ -93,8 +93,8 @@ public class Train : MonoBehaviour
     }
     void OnDestroy()
     {
-        GetOnDerection -= PersonGetOn;
-        GetOutDerection -= PersonGetOut;
+        GetOnDetection -= PersonGetOn;
+        GetOutDetection -= PersonGetOut;
         departure -= TrainDeparture;
         arriving -= PersonOut;
         eggAuto -= EggGet;
