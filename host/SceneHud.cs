@@ -173,7 +173,7 @@ static partial class Scene
 
         // Panel 2: the challenge, mirroring the task widget.
         Transform ch = panels[2].transform;
-        var copy = Add<DeateatCopyTask>(ch.gameObject);
+        var copy = Add<ChallengeCopyTask>(ch.gameObject);
         copy.t1 = Txt("challengetext", ch, "");
         copy.t2 = Txt("challengetarget", ch, "");
         copy.t3 = Txt("challengetime", ch, "");

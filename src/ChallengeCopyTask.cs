@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class DeateatCopyTask : MonoBehaviour {
+public class ChallengeCopyTask : MonoBehaviour {
     public Slider sl1;
     public Text t1, t2, t3;
     public Image t4;
