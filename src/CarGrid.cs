@@ -66,7 +66,7 @@ public class CarGrid : MonoBehaviour {
 
         }
         // durable_max must be nonzero, or the fill becomes NaN.
-        isnowsp.fillAmount = ((float)car_T.durable) / ((float)car_T.durable_max);
+        isnowsp.fillAmount = (float)car_T.durable / car_T.durable_max;
     }
 
     private void FixedUpdate() {

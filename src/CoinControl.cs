@@ -20,7 +20,7 @@ public class CoinControl : MonoBehaviour
 
     void Awake()
     {
-        cal = GetComponent<Cumulative>() as Cumulative;
+        cal = GetComponent<Cumulative>();
     }
     private void OnEnable()
     {

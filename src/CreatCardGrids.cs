@@ -14,7 +14,7 @@ public class CreatCardGrids : MonoBehaviour {
         RectTransform tr = layH.GetComponent<RectTransform>();
         // The content width fits n cards of 200, n-1 gaps of 50, and 100 padding. For 3 cars,
         // 600+100+100 = 800.
-        int num = (CityData.city_c.Subways.Length - 1) * 50 + CityData.city_c.Subways.Length * 200 + 100; ;
+        int num = (CityData.city_c.Subways.Length - 1) * 50 + CityData.city_c.Subways.Length * 200 + 100;
         tr.sizeDelta = new Vector2(num, 169.5f);
         for (int i = 0; i < CityData.city_c.Subways.Length; i++) {
             GameObject obj = Instantiate(gr.gameObject, layH.transform.position, layH.rotation);

@@ -15,7 +15,7 @@ public class Cumulative : MonoBehaviour
     private int nowCoinSave;
     void Awake()
     {
-        rollText = transform.GetComponent<Text>() as Text;
+        rollText = transform.GetComponent<Text>();
     }
     void Start()
     {

@@ -12,7 +12,7 @@ public class GemControl : MonoBehaviour
     public EggControl eggcontrol;
     void Awake()
     {
-        cal = GetComponent<GemCumulative>() as GemCumulative;
+        cal = GetComponent<GemCumulative>();
     }
     private void OnEnable()
     {

@@ -14,7 +14,7 @@ public class GemCumulative : MonoBehaviour
     public int nowGem;
     void Awake()
     {
-        rollText = transform.GetComponent<Text>() as Text;
+        rollText = transform.GetComponent<Text>();
     }
     void Start()
     {

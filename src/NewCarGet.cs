@@ -30,7 +30,7 @@ public class NewCarGet : MonoBehaviour {
     }
 
     private void Tween3() {
-        Tweener t3 = DOTween.To(() => carsObj[th.id - 1].transform.localScale,
+        DOTween.To(() => carsObj[th.id - 1].transform.localScale,
        x => carsObj[th.id - 1].transform.localScale = x, new Vector3(1, 1, 1), 0.4f);
     }
 

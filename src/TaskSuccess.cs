@@ -30,7 +30,7 @@ public class TaskSuccess : MonoBehaviour {
         // so only t1's completion drives the chain.
         Tweener test1 = DOTween.To(() => t1.position,
           x => t1.position = x, localpos1, 0.4f).SetUpdate(true);
-        Tweener test2 = DOTween.To(() => t2.position,
+        DOTween.To(() => t2.position,
            x => t2.position = x, localpos2, 0.4f).SetUpdate(true);
         test1.OnComplete(TweenTwoStart);
     }
@@ -39,7 +39,7 @@ public class TaskSuccess : MonoBehaviour {
         // After a 0.5 s hold, the banners fly 2500 units out in opposite directions.
         Tweener test1 = DOTween.To(() => t1.position,
            x => t1.position = x, localpos1 - new Vector3(2500, 0, 0), 0.4f).SetUpdate(true).SetDelay(0.5f);
-        Tweener test2 = DOTween.To(() => t2.position,
+        DOTween.To(() => t2.position,
            x => t2.position = x, localpos2 + new Vector3(2500, 0, 0), 0.4f).SetUpdate(true).SetDelay(0.5f);
         test1.OnComplete(ShowOver);
     }
@@ -54,8 +54,8 @@ public class TaskSuccess : MonoBehaviour {
         // Switches camera station while the cover hides the view, then lifts the cover off the
         // top.
         camc.ToNewStation();
-        Tweener test2 = DOTween.To(() => cov.transform.localPosition,
-     x => cov.transform.localPosition = x, new Vector3(0, (float)Screen.height), 1.2f);
+        DOTween.To(() => cov.transform.localPosition,
+     x => cov.transform.localPosition = x, new Vector3(0, Screen.height), 1.2f);
     }
 
     public void FireWorkSeeComplete() {
