@@ -205,7 +205,7 @@ public class CityManage : MonoBehaviour
         for (int i = 0; i < n; i++)
         {
             int j = i % 4;
-            Vector3 origle = line[j].transform.position + new Vector3(Random.Range(-0.3f, 0.3f), 0.1f, 0.1f * (i/4));
+            Vector3 origin = line[j].transform.position + new Vector3(Random.Range(-0.3f, 0.3f), 0.1f, 0.1f * (i/4));
             Person p = PersonStandStation();
             p.GetComponent<Collider>().isTrigger = false;
             p.GetComponent<Rigidbody>().isKinematic = false;
@@ -213,7 +213,7 @@ public class CityManage : MonoBehaviour
             p.transform.tag = "PersonOutside";
             p.transform.name += i.ToString();
             p.transform.SetParent(line[j].transform) ;
-            p.transform.position = origle;
+            p.transform.position = origin;
             p.transform.forward = new Vector3(0, 0, -1);
             p.ChangeModel();
         }

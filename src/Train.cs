@@ -722,13 +722,13 @@ public class Train : MonoBehaviour
         // truncated to 4, so 40−30 = 10.
         int dura = 10 * (int)Mathf.Pow(CityData.city_c.Subways[CityData.city_c.city[0].using_car - 1].level, 1.3f) - 30;
         dura = Mathf.Abs(dura);
-        float dPerccha = 1;
+        float dPercent = 1;
         if (CityData.city_c.Subways[CityData.city_c.city[0].using_car - 1].durable  <= 0)
         {
             // A fully worn car earns half the experience.
-            dPerccha = 0.5f;
+            dPercent = 0.5f;
         }
-        exp = Mathf.RoundToInt(exp * dPerccha);
+        exp = Mathf.RoundToInt(exp * dPercent);
         risenlevel.UsingCarExpAdd(exp);
         UsingCarDurableReverse(dura);
         expAdd.text = "+" + exp;
