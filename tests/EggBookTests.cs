@@ -1,7 +1,7 @@
 using System.Text.Json.Nodes;
 using static HostRun;
 
-/// <summary>Jobs 11 and 12: opening eggs, the weighted card draw, and the card book.</summary>
+/// <summary>Opening eggs, the weighted card draw, and the card book.</summary>
 public class EggBookTests
 {
     static string[] All(string screen, string name) => screen.Split('\n').Where(l => l.StartsWith(name + ": ")).Select(l => l[(name.Length + 2)..]).ToArray();

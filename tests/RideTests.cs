@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>Jobs 2, 3, 4, 5, 13 and 15: a run, the stop and its rating, auto driving, the doors, the mood, the camera.</summary>
+/// <summary>A run, the stop and its rating, auto driving, the doors, the mood, the camera.</summary>
 public class RideTests
 {
     static string[] Lines(string screen, string name) => screen.Split('\n').Where(l => l.StartsWith(name + ": ")).ToArray();

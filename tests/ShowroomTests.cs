@@ -1,7 +1,7 @@
 using System.Text.Json.Nodes;
 using static HostRun;
 
-/// <summary>Jobs 9 and 10: the car showroom, buying and switching cars, and the level-up panel.</summary>
+/// <summary>The car showroom, buying and switching cars, and the level-up panel.</summary>
 public class ShowroomTests
 {
 

@@ -1,4 +1,4 @@
-/// <summary>Jobs 1 and 14: the first start, a start from saved tables, and saving for the next start.</summary>
+/// <summary>The first start, a start from saved tables, and saving for the next start.</summary>
 public class StartTests
 {
     [Fact]

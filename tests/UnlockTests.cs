@@ -1,4 +1,4 @@
-/// <summary>Job 8: the station challenge won and lost through the host, and its time formats.</summary>
+/// <summary>The station challenge won and lost through the host, and its time formats.</summary>
 public class UnlockTests
 {
     [Fact]

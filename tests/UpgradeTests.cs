@@ -1,4 +1,4 @@
-/// <summary>Jobs 6 and 7: upgrades, the game clock and production, and the cost, value and season rules.</summary>
+/// <summary>Upgrades, the game clock and production, and the cost, value and season rules.</summary>
 public class UpgradeTests
 {
     [Fact]
